@@ -1,0 +1,10 @@
+namespace tabletop
+{
+    /// <summary>
+    /// TShirt is zero and so is the default for unset fields.
+    /// </summary>
+    public enum ExClothType
+    {         
+        TShirt, Dress, Sweater
+    }
+}
