@@ -280,6 +280,16 @@ namespace velnozo
         public int powerEasy;
     }
 
+    /// <summary>
+    /// The wizard's data file: its abilities and character loadouts as lists.
+    /// </summary>
+    [System.Serializable()]
+    public class AbilityCharacterData
+    {
+        public System.Collections.Generic.List<AbilityData> abilitiesList;
+        public System.Collections.Generic.List<CharacterLoadout> characterLoadouts;
+    }
+
     [System.Serializable()]
     public class AbilityAudio
     {

@@ -40,4 +40,22 @@ namespace velnozo
         [Range(0, 10)]
         public float speedMultZoomC = 2f;
     }
+
+    /// <summary>
+    /// The battle camera; its movement stays within the limits on X and Z.
+    /// </summary>
+    public class Tabletop_camera : MonoBehaviour
+    {
+        public static Tabletop_camera instance;
+
+        public int limitMinX;
+        public int limitMaxX;
+        public int limitMinZ;
+        public int limitMaxZ;
+
+        void Awake()
+        {
+            instance = this;
+        }
+    }
 }

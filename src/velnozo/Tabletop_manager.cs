@@ -2,6 +2,7 @@ using UnityEngine;
 using Fungus;
 using System;
 
+using System.Collections;
 using System.Collections.Generic;
 
 using Pathfinding;
@@ -125,6 +126,149 @@ public class GameplayData {
 
 		[HideInInspector]
 		public List<GraphNode> nearNodes = new List<GraphNode>();
+}
+
+
+/// <summary>
+/// The battle's manager: keeps the characters and tiles, shows fly-offs and speech, rolls
+/// initiative and ends the battle once a side is gone.
+/// </summary>
+public class Tabletop_manager : MonoBehaviour {
+	public static Tabletop_manager instance;
+
+	public Flowchart flowchart;
+	public InterfaceData userInterface;
+	public GameplayData gameplay;
+	public TutorialData tutorial;
+
+	public List<Tabletop_character> characterInstances = new List<Tabletop_character>();
+	public List<Tabletop_character> delaySpawnCharacters = new List<Tabletop_character>();
+	public List<Tabletop_tile> tileInstances = new List<Tabletop_tile>();
+
+	[Header("Battle End")]
+	public bool continueGameOnLoss;
+	public string continueOnLossBlockName;
+	public bool endBattleAfterRounds;
+	public int endBattleRoundsCount;
+
+	[Header("Initial Turn Skipping")]
+	public int druidBoundForTurns;
+	public int fighterBoundForTurns;
+	public int rangerBoundForTurns;
+	public int clericBoundForTurns;
+	public int rogueBoundForTurns;
+	public int barbarianBoundForTurns;
+	public int bardBoundForTurns;
+
+	void Awake() {
+			instance = this;
+	}
+
+	public void SetInitSkipping() {
+			for(int i=0; i<characterInstances.Count; i++) {
+					switch(characterInstances[i].character) {
+						case CharacterSelection.PlayerDruid: characterInstances[i].skipTurnsCounter = druidBoundForTurns; break;
+						case CharacterSelection.PlayerFighter: characterInstances[i].skipTurnsCounter = fighterBoundForTurns; break;
+						case CharacterSelection.PlayerRanger: characterInstances[i].skipTurnsCounter = rangerBoundForTurns; break;
+						case CharacterSelection.FriendCleric: characterInstances[i].skipTurnsCounter = clericBoundForTurns; break;
+						case CharacterSelection.FriendRogue: characterInstances[i].skipTurnsCounter = rogueBoundForTurns; break;
+						case CharacterSelection.FriendBarbarian: characterInstances[i].skipTurnsCounter = barbarianBoundForTurns; break;
+						case CharacterSelection.FriendBard: characterInstances[i].skipTurnsCounter = bardBoundForTurns; break;
+					}
+			}
+	}
+
+	public void SpawnFlyoff(Vector3 _position, string _text, Color _colour) {
+			// Reuses a hidden fly-off from the pool, or adds a new one to it.
+			TMPro.TextMeshPro flyoff = null;
+			for(int i=0; i<gameplay.flyOffsPool.Count; i++) {
+					if(!gameplay.flyOffsPool[i].gameObject.activeSelf) {
+							flyoff = gameplay.flyOffsPool[i];
+							break;
+					}
+			}
+			if(flyoff == null) {
+					flyoff = Instantiate(gameplay.flyOffSource).GetComponent<TMPro.TextMeshPro>();
+					gameplay.flyOffsPool.Add(flyoff);
+			}
+			flyoff.transform.position = _position;
+			flyoff.text = _text;
+			flyoff.color = _colour;
+			flyoff.gameObject.SetActive(true);
+			StartCoroutine(HideAfter(flyoff.gameObject, gameplay.flyoffDisplayDuration));
+	}
+
+	IEnumerator HideAfter(GameObject _target, float _delay) {
+			yield return new WaitForSeconds(_delay);
+			_target.SetActive(false);
+	}
+
+	/// <summary>
+	/// Sets the flowchart boolean named after the character, e.g. FoeGoblinDamaged or
+	/// FoeGoblinDefeated.
+	/// </summary>
+	public void SetFlowchartCharDamaged(CharacterSelection _character, bool _defeated) {
+			flowchart.SetBooleanVariable(_character.ToString() + (_defeated ? "Defeated" : "Damaged"), true);
+	}
+
+	public void RemoveCharacterFromUi(int _charObjID) {
+			for(int i=0; i<userInterface.turnOrderDisplays.Count; i++) {
+					if(userInterface.turnOrderDisplays[i].charObjID == _charObjID) {
+							Destroy(userInterface.turnOrderDisplays[i].parentButton.gameObject);
+							userInterface.turnOrderDisplays.RemoveAt(i);
+							return;
+					}
+			}
+	}
+
+	/// <summary>
+	/// No foe left is a win; no player left with gameOverOnPlayerDeath, or no player and no friend
+	/// left, is a loss. A loss with continueGameOnLoss runs its block instead of the game over.
+	/// </summary>
+	public void CheckCharactersList() {
+			bool playerLeft = false, friendLeft = false, foeLeft = false;
+			for(int i=0; i<characterInstances.Count; i++) {
+					if(characterInstances[i].characterType == CharacterSide.Player) playerLeft = true;
+					else if(characterInstances[i].characterType == CharacterSide.Friend) friendLeft = true;
+					else foeLeft = true;
+			}
+
+			if(!foeLeft) {
+					userInterface.gameOverParent.SetActive(true);
+					userInterface.gameOverDescription.text = "Victory";
+			} else if((!playerLeft && gameplay.gameOverOnPlayerDeath) || (!playerLeft && !friendLeft)) {
+					if(continueGameOnLoss) {
+							flowchart.ExecuteBlock(continueOnLossBlockName);
+					} else {
+							userInterface.gameOverParent.SetActive(true);
+							userInterface.gameOverDescription.text = "Defeat";
+					}
+			}
+	}
+
+	public void SpeechCallout(CharacterSelection _character, string _words) {
+			for(int i=0; i<userInterface.turnOrderDisplays.Count; i++) {
+					if(userInterface.turnOrderDisplays[i].character == _character) {
+							userInterface.turnOrderDisplays[i].speechTmPro.text = _words;
+							userInterface.turnOrderDisplays[i].speechImage.gameObject.SetActive(true);
+							StartCoroutine(HideAfter(userInterface.turnOrderDisplays[i].speechImage.gameObject, userInterface.speechDisplayTime));
+							return;
+					}
+			}
+	}
+
+	/// <summary>
+	/// Rolls a d20 for the next character other than the player that has not rolled yet.
+	/// </summary>
+	public void RollNextOtherCharacter() {
+			for(int i=0; i<characterInstances.Count; i++) {
+					if(characterInstances[i] != gameplay.playerCharacter && characterInstances[i].initiativeRoll == 0) {
+							characterInstances[i].initiativeRoll = UnityEngine.Random.Range(1, 21);
+							userInterface.rollInitiativeText.text = string.Format("{0}: {1}", characterInstances[i].characterName, characterInstances[i].initiativeRoll);
+							return;
+					}
+			}
+	}
 }
 
 }
