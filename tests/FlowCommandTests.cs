@@ -10,13 +10,18 @@ namespace Tests
         public void BreakLeavesTheLoopItSitsIn()
         {
             var block = MakeBlock();
-            AddCommand<While>(block).condition = new BooleanData(true);
+            var looping = Make<BooleanVariable>();
+            looping.Value = true;
+            AddCommand<While>(block).condition = new BooleanData { booleanRef = looping };
+            var before = AddCommand<Probe>(block);
+            before.clears = looping;
             AddCommand<Break>(block);
             var inside = AddCommand<Probe>(block);
             AddCommand<End>(block);
             var after = AddCommand<Probe>(block);
 
             block.StartExecution();
+            Assert.Equal(1, before.runs);
             Assert.Equal(0, inside.runs);
             Assert.Equal(1, after.runs);
             Assert.False(block.IsExecuting());

@@ -189,7 +189,7 @@ namespace UnityEngine
 
         static bool IsSerializableClass(Type _type)
         {
-            return _type.IsClass && !_type.IsAbstract && _type.IsSerializable && !typeof(Object).IsAssignableFrom(_type)
+            return _type.IsClass && !_type.IsAbstract && _type.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(_type)
                 && _type.Assembly != typeof(object).Assembly && _type.GetConstructor(Type.EmptyTypes) != null;
         }
     }
