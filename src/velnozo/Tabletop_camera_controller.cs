@@ -42,7 +42,7 @@ namespace velnozo
     }
 
     /// <summary>
-    /// The battle camera; its movement stays within the limits on X and Z.
+    /// The battle camera's limits on X and Z, which a level's overrides can replace.
     /// </summary>
     public class Tabletop_camera : MonoBehaviour
     {

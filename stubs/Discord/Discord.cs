@@ -8,7 +8,7 @@ using System.IO;
 
 namespace Discord
 {
-    public enum CreateFlags { Default = 0, NoRequireDiscord = 1 }
+    public enum CreateFlags { Default = 0 }
 
     public enum LogLevel { Error = 1, Warn, Info, Debug }
 
@@ -30,7 +30,6 @@ namespace Discord
     public struct ActivityTimestamps
     {
         public long Start;
-        public long End;
     }
 
     public struct ActivityAssets

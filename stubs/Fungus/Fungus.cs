@@ -11,17 +11,11 @@ namespace Fungus
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class CommandInfoAttribute : Attribute
     {
-        public string Category { get; private set; }
         public string CommandName { get; private set; }
-        public string HelpText { get; private set; }
-        public int Priority { get; private set; }
 
         public CommandInfoAttribute(string _category, string _commandName, string _helpText, int _priority = 0)
         {
-            Category = _category;
             CommandName = _commandName;
-            HelpText = _helpText;
-            Priority = _priority;
         }
     }
 
@@ -56,8 +50,6 @@ namespace Fungus
         bool inOnEnter;
         bool continued;
         int nextIndex;
-
-        public Command ActiveCommand { get { return activeCommand; } }
 
         public bool IsExecuting() { return activeCommand != null; }
 

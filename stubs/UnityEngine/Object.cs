@@ -258,13 +258,8 @@ namespace UnityEngine
 
         public Vector3 position;
         public Quaternion rotation = Quaternion.identity;
-        public Vector3 localScale = Vector3.one;
 
         public Transform parent { get; private set; }
-
-        public int childCount { get { return children.Count; } }
-
-        public Transform GetChild(int _index) { return children[_index]; }
 
         public void SetParent(Transform _parent)
         {
@@ -290,7 +285,6 @@ namespace UnityEngine
         {
             position = _other.position;
             rotation = _other.rotation;
-            localScale = _other.localScale;
         }
 
         internal void TakeOver(Transform _old)
@@ -388,10 +382,7 @@ namespace UnityEngine
         public WaitForSeconds(float _seconds) { seconds = _seconds; }
     }
 
-    public class ScriptableObject : Object
-    {
-        public static T CreateInstance<T>() where T : ScriptableObject, new() { return new T(); }
-    }
+    public class ScriptableObject : Object { }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute

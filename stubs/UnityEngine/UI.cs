@@ -54,15 +54,9 @@ namespace UnityEngine.UI
 
     public class Button : Selectable { }
 
-    public class Toggle : Selectable
-    {
-        public bool isOn;
-    }
+    public class Toggle : Selectable { }
 
-    public class Slider : Selectable
-    {
-        public float value;
-    }
+    public class Slider : Selectable { }
 
     public class InputField : Selectable
     {
