@@ -160,7 +160,7 @@ namespace UnityEngine
 
         internal static bool IsSerialized(FieldInfo _field)
         {
-            if (_field.IsStatic || _field.IsInitOnly || _field.IsNotSerialized) return false;
+            if (_field.IsStatic || _field.IsInitOnly || _field.IsDefined(typeof(NonSerializedAttribute), false)) return false;
             return _field.IsPublic || _field.IsDefined(typeof(SerializeField), true);
         }
 
