@@ -50,11 +50,16 @@ namespace Steamworks
         public uint m_nMaxProgress;
     }
 
-    public class Callback<T>
+    public class Callback<T> : SteamAPI.IDispatch
     {
-        internal readonly Action<T> handler;
+        readonly Action<T> handler;
 
         Callback(Action<T> _handler) { handler = _handler; }
+
+        void SteamAPI.IDispatch.Dispatch(object _result)
+        {
+            if (_result is T result) handler(result);
+        }
 
         public static Callback<T> Create(Action<T> _handler)
         {
@@ -66,7 +71,12 @@ namespace Steamworks
 
     public static class SteamAPI
     {
-        internal static readonly List<object> handlers = new List<object>();
+        internal interface IDispatch
+        {
+            void Dispatch(object _result);
+        }
+
+        internal static readonly List<IDispatch> handlers = new List<IDispatch>();
         internal static readonly List<object> queued = new List<object>();
 
         // Delivers what is queued to the handlers registered for its type.
@@ -76,12 +86,7 @@ namespace Steamworks
             queued.Clear();
             foreach (var result in batch)
             {
-                var handlerType = typeof(Callback<>).MakeGenericType(result.GetType());
-                foreach (var registered in handlers.ToArray())
-                {
-                    if (registered.GetType() == handlerType)
-                        ((Delegate)handlerType.GetField("handler", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(registered)).DynamicInvoke(result);
-                }
+                foreach (var registered in handlers.ToArray()) registered.Dispatch(result);
             }
         }
 
