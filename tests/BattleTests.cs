@@ -161,6 +161,23 @@ namespace Tests
         }
 
         [Fact]
+        public void WithGameOverOnAlliesDeadTheBattleIsLostWhenTheLastFriendFalls()
+        {
+            var manager = MakeManager();
+            manager.gameplay.gameOverOnAlliesDead = true;
+            MakeCharacter("Ranger", CharacterSelection.PlayerRanger, CharacterSide.Player, 1);
+            var cleric = MakeCharacter("Cleric", CharacterSelection.FriendCleric, CharacterSide.Friend, 0);
+            MakeCharacter("Ogre", CharacterSelection.FoeOgre, CharacterSide.Foe, 2);
+            manager.CheckCharactersList();
+            Assert.False(manager.userInterface.gameOverParent.activeSelf);
+
+            cleric.healthPointsCurrent = 3;
+            cleric.TakeDamage(3);
+            Assert.True(manager.userInterface.gameOverParent.activeSelf);
+            Assert.Equal("Defeat", manager.userInterface.gameOverDescription.text);
+        }
+
+        [Fact]
         public void SpeechBubbleShowsTheWordsOnTheCharactersEntryForAWhile()
         {
             var manager = MakeManager();
@@ -187,6 +204,28 @@ namespace Tests
             Object.Destroy(manager.gameObject);
             block.StartExecution();
             Assert.Equal(3, next.runs);
+        }
+
+        [Fact]
+        public void ASecondSpeechLineStaysShownForTheFullTime()
+        {
+            var manager = MakeManager();
+            var druid = MakeCharacter("Druid", CharacterSelection.PlayerDruid, CharacterSide.Player);
+            var entry = AddTurnOrder(manager, druid);
+            var block = MakeBlock();
+            var speech = AddCommand<tabletop_speechbubble>(block);
+            Set(speech, "character", CharacterSelection.PlayerDruid);
+            Set(speech, "words", "Again!");
+            block.StartExecution();
+            Frames(2);
+
+            Set(speech, "words", "Once more!");
+            block.StartExecution();
+            Frames(3);
+            Assert.True(entry.speechImage.gameObject.activeSelf);
+            Assert.Equal("Once more!", entry.speechTmPro.text);
+            Frames(1);
+            Assert.False(entry.speechImage.gameObject.activeSelf);
         }
 
         [Fact]

@@ -215,5 +215,21 @@ namespace Tests
             block.StartExecution();
             Assert.True(SteamUserStats.GetAchievement("ACH_ALL_ROUTES", out bool unlocked) && unlocked);
         }
+
+        [Fact]
+        public void UtilitiesGlobalStatIncrementRaisesTheStatOnSteam()
+        {
+            var platform = MakePlatform(Target.Steam);
+            platform.stats = new[] { new StatInfo { name = "goblins_routed" }, new StatInfo { name = "books_read" } };
+            var block = MakeBlock();
+            var utility = AddCommand<tabletop_utilities>(block);
+            Set(utility, "controlMode", tabletop_utilities.ControlMode.GlobalStatIncrement);
+            Set(utility, "achievmentIndex", 1);
+            Set(utility, "statIncrement", 4);
+            block.StartExecution();
+            Assert.True(SteamUserStats.GetStat("books_read", out int sent));
+            Assert.Equal(4, sent);
+            Assert.Equal(0, platform.stats[0].value);
+        }
     }
 }

@@ -119,6 +119,8 @@ namespace Fungus
 				break;
 				
 				case ControlMode.GlobalStatIncrement:
+					if(tabletop.PlatformManager.instance != null)
+						tabletop.PlatformManager.instance.IncrementStat(achievmentIndex, statIncrement);
 				break;
 				
 				case ControlMode.MinigameStsWindow:

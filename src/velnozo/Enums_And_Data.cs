@@ -195,6 +195,8 @@ namespace velnozo
         public UnityEngine.Texture2D healthBarSegmentTex;
         public UnityEngine.UI.Image speechImage;
         public TMPro.TextMeshProUGUI speechTmPro;
+        [UnityEngine.HideInInspector]
+        public UnityEngine.Coroutine speechHide;
         public int hpSizeX;
         public int hpSizeY;
     }

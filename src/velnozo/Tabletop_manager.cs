@@ -222,8 +222,8 @@ public class Tabletop_manager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// No foe left is a win; no player left with gameOverOnPlayerDeath, or no player and no friend
-	/// left, is a loss. A loss with continueGameOnLoss runs its block instead of the game over.
+	/// No foe left is a win; no player left with gameOverOnPlayerDeath, no friend left with
+	/// gameOverOnAlliesDead, or no player and no friend left, is a loss. A loss with continueGameOnLoss runs its block instead of the game over.
 	/// </summary>
 	public void CheckCharactersList() {
 			bool playerLeft = false, friendLeft = false, foeLeft = false;
@@ -236,7 +236,7 @@ public class Tabletop_manager : MonoBehaviour {
 			if(!foeLeft) {
 					userInterface.gameOverParent.SetActive(true);
 					userInterface.gameOverDescription.text = "Victory";
-			} else if((!playerLeft && gameplay.gameOverOnPlayerDeath) || (!playerLeft && !friendLeft)) {
+			} else if((!playerLeft && gameplay.gameOverOnPlayerDeath) || (!friendLeft && gameplay.gameOverOnAlliesDead) || (!playerLeft && !friendLeft)) {
 					if(continueGameOnLoss) {
 							flowchart.ExecuteBlock(continueOnLossBlockName);
 					} else {
@@ -251,7 +251,9 @@ public class Tabletop_manager : MonoBehaviour {
 					if(userInterface.turnOrderDisplays[i].character == _character) {
 							userInterface.turnOrderDisplays[i].speechTmPro.text = _words;
 							userInterface.turnOrderDisplays[i].speechImage.gameObject.SetActive(true);
-							StartCoroutine(HideAfter(userInterface.turnOrderDisplays[i].speechImage.gameObject, userInterface.speechDisplayTime));
+							// A new line restarts the hide, so an earlier line's hide does not cut it short.
+							if(userInterface.turnOrderDisplays[i].speechHide != null) StopCoroutine(userInterface.turnOrderDisplays[i].speechHide);
+							userInterface.turnOrderDisplays[i].speechHide = StartCoroutine(HideAfter(userInterface.turnOrderDisplays[i].speechImage.gameObject, userInterface.speechDisplayTime));
 							return;
 					}
 			}

@@ -351,6 +351,11 @@ namespace UnityEngine
             return coroutine;
         }
 
+        public void StopCoroutine(Coroutine _routine)
+        {
+            _routine.done = true;
+        }
+
         public void StopAllCoroutines()
         {
             foreach (var coroutine in Engine.coroutines)
