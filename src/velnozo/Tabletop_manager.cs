@@ -223,7 +223,8 @@ public class Tabletop_manager : MonoBehaviour {
 
 	/// <summary>
 	/// No foe left is a win; no player left with gameOverOnPlayerDeath, no friend left with
-	/// gameOverOnAlliesDead, or no player and no friend left, is a loss. A loss with continueGameOnLoss runs its block instead of the game over.
+	/// gameOverOnAlliesDead, or no player and no friend left, is a loss. A loss with
+	/// continueGameOnLoss runs its block instead of the game over.
 	/// </summary>
 	public void CheckCharactersList() {
 			bool playerLeft = false, friendLeft = false, foeLeft = false;
