@@ -60,7 +60,7 @@ static class Program
     static void Main()
     {
         Application.dataPath = Path.Combine(Path.GetTempPath(), "tabletop-example", "Assets");
-        Directory.CreateDirectory(Path.Combine(Application.dataPath, "Resources"));
+        Application.persistentDataPath = Path.Combine(Application.dataPath, "..", "PersistentData");
         Discord.StorageManager.hostPath = Path.Combine(Application.dataPath, "..", "DiscordStorage");
 
         var store = Spawn<PersistDataStore>("PersistDataStore", s => s.saveSlotName = "SaveSlot_Alpha");

@@ -104,6 +104,13 @@ namespace Tests
             wizard.SaveExistingAbility();
             Assert.Equal("ERROR: Ability Name already in use, Please enter a different ability name", wizard.confirmSaveText.text);
             Assert.Equal("Frost", wizard.abilitiesList[1].abilityName);
+
+            // Back on the header option there is no ability to save into.
+            wizard.existingAbilityDropdown.value = 0;
+            wizard.abilityNameField.text = "Ice";
+            wizard.SaveExistingAbility();
+            Assert.Equal("ERROR: Please select an existing ability", wizard.confirmSaveText.text);
+            Assert.Equal(new[] { "Fireball", "Frost" }, wizard.abilitiesList.ConvertAll(ability => ability.abilityName));
         }
 
         [Fact]

@@ -19,6 +19,7 @@ namespace Tests
             Directory.CreateDirectory(storage);
             Discord.StorageManager.hostPath = storage;
             Application.dataPath = storage;
+            Application.persistentDataPath = storage;
         }
 
         public void Dispose() { Directory.Delete(storage, true); }
@@ -145,16 +146,15 @@ namespace Tests
         }
 
         [Fact]
-        public void ScreenshotsGoToSteamOrToAFileUnderResources()
+        public void ScreenshotsGoToSteamOrToAFileInThePersistentDataFolder()
         {
             MakePlatform(Target.Steam).TestScreenShot();
             Assert.Equal(1, SteamScreenshots.triggeredCount);
 
             Engine.Reset();
-            Directory.CreateDirectory(Path.Combine(storage, "Resources"));
             MakePlatform(Target.Itch).SaveScreenshot();
             Assert.True(File.Exists(PlatformManager.ScreenShotName()));
-            Assert.StartsWith(storage + "/Resources/p_", PlatformManager.ScreenShotName());
+            Assert.StartsWith(storage + "/p_", PlatformManager.ScreenShotName());
         }
 
         [Fact]

@@ -160,6 +160,9 @@ namespace Tests
             rainbow.diceMesh = mesh;
             rainbow.rotateDice = true;
             rainbow.colourAnimateTime = 6f;
+            Random.InitState(42);
+            var gameRolls = new[] { Random.Range(1, 21), Random.Range(1, 21) };
+            Random.InitState(42);
             dice.SetActive(true);
 
             Frames(2);
@@ -167,6 +170,9 @@ namespace Tests
             mesh.GetPropertyBlock(block);
             AssertColour(Color.Lerp(Color.red, new Color(1, 0, 1), 0.25f), block.GetColor(Shader.PropertyToID("_Color")));
             Assert.NotEqual(Quaternion.identity.w, mesh.transform.rotation.w);
+            // The spin's reseeding leaves the game's own rolls as they were.
+            Frames(8);
+            Assert.Equal(gameRolls, new[] { Random.Range(1, 21), Random.Range(1, 21) });
         }
 
         static void AssertRotation(Quaternion _expected, Quaternion _actual)

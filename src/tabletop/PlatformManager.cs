@@ -48,6 +48,7 @@ namespace tabletop
         private Discord.OverlayManager discordOverlayManager;
         private Discord.UserManager discordUserManager;
         private Discord.StorageManager discordStorageManager;
+        private Discord.UserManager.CurrentUserUpdateHandler discordUserInfoHandler;
 
         //Steam Manager object and initialization calls
         [Header("Additional")]
@@ -382,8 +383,8 @@ namespace tabletop
                 
             // The name is stamped to the second, so two captures within one second get the same
             // path.
-            return string.Format("{0}/Resources/p_{1}.png", 
-                Application.dataPath, 
+            return string.Format("{0}/p_{1}.png", 
+                Application.persistentDataPath, 
                 System.DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss"));
         }
         
@@ -396,13 +397,15 @@ namespace tabletop
 
         void DiscordTestGetUserInfo()
         {
-            // Each call adds another handler. The results text only changes once Discord raises
-            // OnCurrentUserUpdate.
-            discordUserManager.OnCurrentUserUpdate += () =>
+            // Each call replaces the previous call's handler. The results text only changes once
+            // Discord raises OnCurrentUserUpdate.
+            discordUserManager.OnCurrentUserUpdate -= discordUserInfoHandler;
+            discordUserInfoHandler = () =>
             {
                 var currentUser = discordUserManager.GetCurrentUser();
                 debugData.resultsText.text = String.Format("DISCORD TEST: UN: {0} ID: {1}", currentUser.Username , currentUser.Id);
             };
+            discordUserManager.OnCurrentUserUpdate += discordUserInfoHandler;
             
         }
         

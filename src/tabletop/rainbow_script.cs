@@ -7,7 +7,8 @@ namespace tabletop
 {
     /// <summary>
     /// Cycles an icon and/or a dice mesh through six colours, optionally spinning them. Each
-    /// coroutine stops once the object leaves the active hierarchy and restarts from OnEnable.
+    /// coroutine stops when the component is disabled or the object leaves the active hierarchy,
+    /// and restarts from OnEnable.
     /// </summary>
     public class rainbow_script : MonoBehaviour
     {
@@ -136,21 +137,26 @@ namespace tabletop
             {
                 // Reseeding from the whole seconds since startup means two dice started within the
                 // same second pick the same targets. The +1 seed below keeps the Z target
-                // different from the X target.
+                // different from the X target. The game's own random state is put back after each
+                // pick, so other random results stay unaffected.
+                var gameRandomState = Random.state;
                 Random.InitState((int)Time.realtimeSinceStartup);
                 LeanTween.value(gameObject, secondaryRotateSpeed, Random.Range(-rotationSpeed, rotationSpeed), diceRotateTime / 4).setOnUpdate((float val) =>
                 {
                     secondaryRotateSpeed = val;
                 });
+                Random.state = gameRandomState;
 
                 yield return new WaitForSeconds(diceRotateTime / 2);
 
+                gameRandomState = Random.state;
                 Random.InitState((int)Time.realtimeSinceStartup + 1);
 
                 LeanTween.value(gameObject, tertiaryRotateSpeed, Random.Range(-rotationSpeed, rotationSpeed), diceRotateTime / 4).setOnUpdate((float val) =>
                 {
                     tertiaryRotateSpeed = val;
                 });
+                Random.state = gameRandomState;
                 yield return new WaitForSeconds(diceRotateTime / 2);
             }
         }
@@ -181,6 +187,11 @@ namespace tabletop
                     diceMesh.SetPropertyBlock(dicePropBlock);
                 }
             }
+        }
+
+        private void OnDisable()
+        {
+            StopAllCoroutines();
         }
 
         private void OnEnable()

@@ -78,6 +78,9 @@ namespace velnozo
             abilityActivateField.text = "";
             abilityFlyoffField.text = "";
             abilityNameField.text = "";
+            valAField.text = "";
+            valBField.text = "";
+            valCField.text = "";
             //UI stuff
             confirmSaveText.gameObject.SetActive(false);
             createParent.SetActive(true);
@@ -209,6 +212,14 @@ namespace velnozo
         
         public void SaveExistingAbility()
         {
+            // Option 0 is the header, so no ability is selected to save into.
+            if (existingAbilityDropdown.value < 1)
+            {
+                confirmSaveText.gameObject.SetActive(true);
+                confirmSaveText.color = Color.red;
+                confirmSaveText.text = "ERROR: Please select an existing ability";
+                return;
+            }
             //do some field checks first
             if (string.IsNullOrEmpty(abilityDescField.text) == true)
             {

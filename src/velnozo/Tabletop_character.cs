@@ -102,6 +102,9 @@ public class Tabletop_character : MonoBehaviour {
 			if(!Tabletop_manager.instance.userInterface.alwaysShow3dNames) {
 				ToggleDisplayName(false);
 			}
+			if(!Tabletop_manager.instance.userInterface.alwaysShowHealthbars) {
+				ToggleHealthBar(false);
+			}
 	}
 
 	void OnDisable() {
