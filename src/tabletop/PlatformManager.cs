@@ -150,7 +150,7 @@ namespace tabletop
                 // nothing is created here.
                 if (steamManagerGO != null)
                 {
-                    GameObject SteamMngr = Instantiate(steamManagerGO);
+                    Instantiate(steamManagerGO);
                 }
 
                 // Read right after the manager prefab is instantiated. This app ID filters the
@@ -258,7 +258,7 @@ namespace tabletop
         {
             // Always bumps stat 0 by one. On Steam, stats must have at least one entry, or
             // stats[0] below throws.
-            IncrementStat((int)0, 1);
+            IncrementStat(0, 1);
             switch (buildTarget)
             {
                 case RHBuildTarget.Steam:
