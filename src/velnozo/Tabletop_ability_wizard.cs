@@ -149,17 +149,17 @@ namespace velnozo
             ability.targetType = (AbilityTargetType)characterTypeDropdown.value;
 
             //val fields
-            int ai;
-            var af = 0f;
-            var aij = 0f;
+            int valA;
+            var valB = 0f;
+            var valC = 0f;
             // A failed parse leaves zero, so blank or non-numeric values save as 0 with no error
             // shown.
-            int.TryParse(valAField.text, out ai);
-            float.TryParse(valBField.text, out af);
-            float.TryParse(valCField.text, out aij);
-            ability.affectValA = ai;
-            ability.affectValB = af;
-            ability.affectValC = aij;
+            int.TryParse(valAField.text, out valA);
+            float.TryParse(valBField.text, out valB);
+            float.TryParse(valCField.text, out valC);
+            ability.affectValA = valA;
+            ability.affectValB = valB;
+            ability.affectValC = valC;
 
             //add to list
             abilitiesList.Add(ability);
@@ -278,16 +278,16 @@ namespace velnozo
             abilitiesList[existingAbilityDropdown.value - 1].targetType = (AbilityTargetType)characterTypeDropdown.value;
             
             //val fields
-            int ai;
-            var af = 0f;
-            var aij = 0f;
+            int valA;
+            var valB = 0f;
+            var valC = 0f;
             // Same parse rule as SaveAbility: bad input becomes 0.
-            int.TryParse(valAField.text, out ai);
-            float.TryParse(valBField.text, out af);
-            float.TryParse(valCField.text, out aij);
-            abilitiesList[existingAbilityDropdown.value - 1].affectValA = ai;
-            abilitiesList[existingAbilityDropdown.value - 1].affectValB = af;
-            abilitiesList[existingAbilityDropdown.value - 1].affectValC = aij;
+            int.TryParse(valAField.text, out valA);
+            float.TryParse(valBField.text, out valB);
+            float.TryParse(valCField.text, out valC);
+            abilitiesList[existingAbilityDropdown.value - 1].affectValA = valA;
+            abilitiesList[existingAbilityDropdown.value - 1].affectValB = valB;
+            abilitiesList[existingAbilityDropdown.value - 1].affectValC = valC;
             
             confirmSaveText.gameObject.SetActive(true);
             confirmSaveText.color = Color.black;
@@ -370,11 +370,11 @@ namespace velnozo
                 var dropdownVals = new List<Dropdown.OptionData>();
                 for (int i = 0; i < characterLoadouts.Count; i++)
                 {
-                    var newDddOption = new Dropdown.OptionData();
+                    var newOption = new Dropdown.OptionData();
                     // Option order follows the list, while loadout lookup matches on
                     // characterSelection cast to int, so the two must line up.
-                    newDddOption.text = characterLoadouts[i].characterSelection.ToString();
-                    dropdownVals.Add(newDddOption);
+                    newOption.text = characterLoadouts[i].characterSelection.ToString();
+                    dropdownVals.Add(newOption);
                 }
 
                 characterSelectionDropdown.options = dropdownVals;
@@ -392,9 +392,9 @@ namespace velnozo
                 
                 for (int i = 0; i < abilitiesList.Count; i++)
                 {
-                    var newDddOption = new Dropdown.OptionData();
-                    newDddOption.text = abilitiesList[i].abilityName;
-                    dropdownVals.Add(newDddOption);
+                    var newOption = new Dropdown.OptionData();
+                    newOption.text = abilitiesList[i].abilityName;
+                    dropdownVals.Add(newOption);
                 }
 
                 // All four dropdowns share one option list.
@@ -416,9 +416,9 @@ namespace velnozo
                 dropdownVals.Add(firstOption);
                 for (int i = 0; i < abilitiesList.Count; i++)
                 {
-                    var newDddOption = new Dropdown.OptionData();
-                    newDddOption.text = abilitiesList[i].abilityName;
-                    dropdownVals.Add(newDddOption);
+                    var newOption = new Dropdown.OptionData();
+                    newOption.text = abilitiesList[i].abilityName;
+                    dropdownVals.Add(newOption);
                 }
 
                 existingAbilityDropdown.options = dropdownVals;
