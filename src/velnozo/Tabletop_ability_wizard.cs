@@ -105,8 +105,8 @@ namespace velnozo
                 confirmSaveText.text = "ERROR: Please enter activate text";
                 return;
             }
-            // Fly-off text is required only when base type index 2 is chosen.
-            if (baseTypeDropdown.value == 2 && string.IsNullOrEmpty(abilityFlyoffField.text) == true)
+            // Fly-off text is required only when the Effector base type is chosen.
+            if (baseTypeDropdown.value == (int)AbilityBaseType.Effector && string.IsNullOrEmpty(abilityFlyoffField.text) == true)
             {
                 confirmSaveText.gameObject.SetActive(true);
                 confirmSaveText.color = Color.red;
@@ -235,7 +235,7 @@ namespace velnozo
                 confirmSaveText.text = "ERROR: Please enter activate text";
                 return;
             }
-            if (baseTypeDropdown.value == 2 && string.IsNullOrEmpty(abilityFlyoffField.text) == true)
+            if (baseTypeDropdown.value == (int)AbilityBaseType.Effector && string.IsNullOrEmpty(abilityFlyoffField.text) == true)
             {
                 confirmSaveText.gameObject.SetActive(true);
                 confirmSaveText.color = Color.red;
